@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SetResolution : MonoBehaviour {
+
+	public int width = 480;
+	public int height = 800;
+
+	void Start () {
+		// Removes only this component on its first frame and leaves the GameObject in place.
+		Destroy(this);
+	}
+}
