@@ -27,9 +27,11 @@ public static class Program
     {
         Engine.LastLevel = null;
         Engine.Load(scene);
+        Engine.Frame();
     }
 
-    /// <summary>Starts the scene, runs the commands and returns all that they printed.</summary>
+    /// <summary>Starts the scene (or goes on in the one running, without one), runs the commands and returns all
+    /// that they printed.</summary>
     public static string Run(string scene, params string[] commands)
     {
         TextWriter console = Console.Out;
@@ -38,7 +40,7 @@ public static class Program
         try
         {
             Scenes.Register();
-            Start(scene);
+            if (scene != null) Start(scene);
             foreach (string command in commands) Execute(command);
         }
         finally { Console.SetOut(console); }
@@ -75,7 +77,7 @@ public static class Program
     static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
     /// <summary>The active objects in the order that show prints them, each with its name as show gives it.</summary>
-    static List<KeyValuePair<string, GameObject>> Listed(IEnumerable<GameObject> roots)
+    public static List<KeyValuePair<string, GameObject>> Listed(IEnumerable<GameObject> roots)
     {
         List<GameObject> all = new List<GameObject>();
         void Walk(GameObject g)

@@ -10,6 +10,10 @@ public static partial class Scenes
     public static Dictionary<string, Action> Register()
     {
         Engine.Scenes["BonusLevel"] = () => new GameObject("BonusLevel").AddComponent<BonusLevel>();
+        Engine.Scenes["CardGame"] = CardGame;
+        Engine.Scenes["Roulette"] = Roulette;
+        Engine.Scenes["Match3"] = Match3;
+        Engine.Scenes["CoinDropEditor"] = CoinDropEditor;
         return Engine.Scenes;
     }
 

@@ -135,8 +135,7 @@ namespace MiniGames
                 // so both stay in step.
                 maxTokenAllowed++;
                 backDeck.GetComponent<BackDeck>().MaxCard++;
-                // This counts down from tokenIndex, not from currentDeckId as FlipCard does.
-                labelToken.text = (maxTokenAllowed - tokenIndex).ToString();
+                labelToken.text = (maxTokenAllowed - currentDeckId).ToString();
                 yield return new WaitForSeconds(0.25f);
             }
             fbShareLeftPanel.SetActive(false);

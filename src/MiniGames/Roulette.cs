@@ -93,15 +93,15 @@ namespace MiniGames {
 		IEnumerator FaceBookPostMoreCoinsReward()
 		{
 			int i = 0;
-			// Each bonus token adds one spin. The label shows spins left, counting the one in
-			// progress.
+			// Each bonus token adds one spin. The label counts from lastTokenId, as BeginSpin
+			// does.
 			while(i < fbBonusTokens.Length)
 			{
 				fbBonusTokens[i].gameObject.SetActive(true);
 				fbBonusTokens[i].ResetToBeginning();
 				fbBonusTokens[i].PlayForward();
 				maxTokenAllowed++;
-				labelToken.text = ((maxTokenAllowed-1) - tokenIndex).ToString();
+				labelToken.text = ((maxTokenAllowed-1) - lastTokenId).ToString();
 				yield return new WaitForSeconds(0.25f);
 				i++;
 			}

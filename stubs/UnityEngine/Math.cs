@@ -126,7 +126,7 @@ namespace UnityEngine
         public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float PingPong(float t, float length) { return length - Abs(t % (2 * length) - length); }
-        internal static string Text(float f) { return MathF.Round(f, 3).ToString("0.###", CultureInfo.InvariantCulture); }
+        internal static string Text(float f) { return (MathF.Round(f, 3) + 0f).ToString("0.###", CultureInfo.InvariantCulture); }
     }
 
     public static class Random
