@@ -54,7 +54,7 @@ public static class Program
         if (words.Length == 0) return;
         GameObject target = words.Length > 1 && words[0] is "click" or "call" or "show" ? Find(words[1]) : null;
         if (words.Length > 1 && target == null && words[0] is "click" or "call" or "show")
-            Console.WriteLine("No active object " + words[1]);
+            Console.WriteLine("No object " + words[1]);
         else if (words[0] == "load" && words.Length == 2) Application.LoadLevel(words[1]);
         else if (words[0] == "wait" && words.Length == 2)
         {
@@ -77,12 +77,12 @@ public static class Program
     static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
     /// <summary>The active objects in the order that show prints them, each with its name as show gives it.</summary>
-    public static List<KeyValuePair<string, GameObject>> Listed(IEnumerable<GameObject> roots)
+    public static List<KeyValuePair<string, GameObject>> Listed(IEnumerable<GameObject> roots, bool inactive = false)
     {
         List<GameObject> all = new List<GameObject>();
         void Walk(GameObject g)
         {
-            if (!g.activeInHierarchy) return;
+            if (!inactive && !g.activeInHierarchy) return;
             all.Add(g);
             for (int i = 0; i < g.transform.childCount; i++) Walk(g.transform.GetChild(i).gameObject);
         }
@@ -96,9 +96,11 @@ public static class Program
         }).ToList();
     }
 
+    /// <summary>An active object, numbered as show prints them; else an inactive one, numbered among all objects.</summary>
     public static GameObject Find(string name)
     {
-        return Listed(Engine.Roots).FirstOrDefault(p => p.Key == name || p.Key == name + "#1" && !name.Contains('#')).Value;
+        return new[] { false, true }.Select(inactive => Listed(Engine.Roots, inactive)
+            .FirstOrDefault(p => p.Key == name || p.Key == name + "#1" && !name.Contains('#')).Value).FirstOrDefault(g => g != null);
     }
 
     static void Call(GameObject target, string methodName, string[] args)

@@ -108,8 +108,8 @@ public class CardGameTests
         string won = Scene.Label("labelAmout");
         Assert.Equal(won, Scene.Label("labelWinningAmout"));
         Program.Execute("wait 2");
-        Assert.Null(Scene.Find("cardGame"));
-        Assert.NotNull(Scene.Find("winningPanel"));
+        Assert.False(Scene.Active("cardGame"));
+        Assert.True(Scene.Active("winningPanel"));
         Program.Execute("wait 2");
         Assert.Equal("Game3", Engine.LastLevel);
         Assert.Equal(coins + int.Parse(won.Substring(2)), Scene.Coins);

@@ -8,6 +8,8 @@ static class Scene
 {
     public static GameObject Find(string name) { return Program.Find(name); }
 
+    public static bool Active(string name) { return Find(name).activeInHierarchy; }
+
     public static string Label(string name) { return Find(name).GetComponent<UILabel>().text; }
 
     public static string NameOf(Component c) { return Program.Listed(Engine.Roots).First(p => p.Value == c.gameObject).Key; }
