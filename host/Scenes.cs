@@ -14,6 +14,9 @@ public static partial class Scenes
         Engine.Scenes["Roulette"] = Roulette;
         Engine.Scenes["Match3"] = Match3;
         Engine.Scenes["CoinDropEditor"] = CoinDropEditor;
+        Engine.Scenes["Game3"] = Game3;
+        Engine.Scenes["Inventory"] = Inventory;
+        Engine.Scenes["Tweens"] = Tweens;
         return Engine.Scenes;
     }
 

@@ -6,7 +6,9 @@ public class SetResolution : MonoBehaviour {
 	public int height = 800;
 
 	void Start () {
-		// Removes only this component on its first frame and leaves the GameObject in place.
+		// Applies the resolution, then removes only this component on its first frame and leaves
+		// the GameObject in place.
+		Screen.SetResolution(width, height, false);
 		Destroy(this);
 	}
 }
