@@ -11,6 +11,13 @@ public class CardGameTests
 
     static bool Highlighted(Card c) { return c.transform.FindChild("highLightFrame").gameObject.activeSelf; }
 
+    /// <summary>A highlighted card, drawing until one is.</summary>
+    static Card Playable()
+    {
+        while (!Board().Any(Highlighted)) Program.Run(null, "call CardGame FlipCard", "wait 1.1");
+        return Board().First(Highlighted);
+    }
+
     static string Texture(Card c) { return c.GetComponent<Renderer>().sharedMaterial.mainTexture.name; }
 
     [Fact]
@@ -63,7 +70,7 @@ public class CardGameTests
     public void ClearingAPlayableCardPaysItsPrizeAndUncoversTheCardsBelow()
     {
         Program.Run("CardGame");
-        Card card = Board().First(Highlighted);
+        Card card = Playable();
         Card[] below = card.DownList.ToArray();
         Program.Execute("click " + Scene.NameOf(card));
         Program.Execute("wait 0.5");
@@ -107,26 +114,17 @@ public class CardGameTests
         Assert.True(Board().All(c => !Highlighted(c)));
         string won = Scene.Label("labelAmout");
         Assert.Equal(won, Scene.Label("labelWinningAmout"));
-        Program.Execute("wait 2");
-        Assert.False(Scene.Active("cardGame"));
-        Assert.True(Scene.Active("winningPanel"));
-        Program.Execute("wait 2");
-        Assert.Equal("Game3", Engine.LastLevel);
-        Assert.Equal(coins + int.Parse(won.Substring(2)), Scene.Coins);
+        Scene.EndPays("cardGame", coins, int.Parse(won.Substring(2)));
     }
 
     [Fact]
     public void ShareRewardMultipliesTheWinningsThatEndPays()
     {
         Program.Run("CardGame");
-        Card card = Board().First(Highlighted);
+        Card card = Playable();
         Program.Execute("click " + Scene.NameOf(card));
         int coins = Scene.Coins, won = (card.id + 1) * 10;
-        LobbyManager.level = 2;
-        try { Program.Execute("call CardGame FacebookReward"); }
-        finally { LobbyManager.level = 0; }
-        Program.Execute("wait 1.2");
-        Assert.Equal("$ " + won * 3, Scene.Label("labelBonusWinningAmout"));
+        Scene.ShareReward("CardGame", 2, won);
         Assert.Equal("Share and get x3", Scene.Label("fbShareMessage"));
         Program.Execute("call CardGame End");
         Program.Execute("wait 4.1");

@@ -87,11 +87,7 @@ public class CoinDropTests
         string won = Scene.Label("labelAmout");
         Assert.Equal(won, Scene.Label("labelWinningAmout"));
         Assert.Contains(Scene.All<Pin>(), p => p.GetComponent<AudioSource>().isPlaying);
-        Program.Execute("wait 2");
-        Assert.True(Scene.Active("winningPanel"));
-        Program.Execute("wait 2");
-        Assert.Equal("Game3", Engine.LastLevel);
-        Assert.Equal(coins + int.Parse(won.Substring(2)), Scene.Coins);
+        Scene.EndPays("dropCoinPanel", coins, int.Parse(won.Substring(2)));
     }
 
     [Fact]
@@ -100,11 +96,7 @@ public class CoinDropTests
         Program.Run("CoinDropEditor", "wait 0.1");
         Drop();
         int won = int.Parse(Scene.Label("labelAmout").Substring(2));
-        LobbyManager.level = 2;
-        try { Program.Execute("call CoinDrop FacebookReward"); }
-        finally { LobbyManager.level = 0; }
-        Program.Execute("wait 1.2");
-        Assert.Equal("$ " + won * 3, Scene.Label("labelBonusWinningAmout"));
+        Scene.ShareReward("CoinDrop", 2, won);
         Assert.Equal(won * 3f, Scene.Field<float>(Scene.All<CoinDrop>()[0], "winningAmout"));
     }
 

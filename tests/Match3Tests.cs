@@ -41,22 +41,14 @@ public class Match3Tests
         int coins = Scene.Coins;
         Program.Execute("call Match3 End");
         Assert.Equal("$ 120", Scene.Label("labelWinningAmout"));
-        Program.Execute("wait 2");
-        Assert.True(Scene.Active("winningPanel"));
-        Program.Execute("wait 2");
-        Assert.Equal("Game3", Engine.LastLevel);
-        Assert.Equal(coins + 120, Scene.Coins);
+        Scene.EndPays(null, coins, 120);
     }
 
     [Fact]
     public void ShareRewardMultipliesTheWinningsAndMoreMovesAddOnePerToken()
     {
         Program.Run("Match3", "call Match3 SetAmount 100");
-        LobbyManager.level = 1;
-        try { Program.Execute("call Match3 FacebookReward"); }
-        finally { LobbyManager.level = 0; }
-        Program.Execute("wait 1.2");
-        Assert.Equal("$ 200", Scene.Label("labelBonusWinningAmout"));
+        Scene.ShareReward("Match3", 1, 100);
         Program.Execute("call Match3 FacebookMoreCoinsReward");
         Program.Execute("wait 1");
         Assert.Equal(3, Scene.Find("fbBonusTokensParent").GetComponentsInChildren<TweenPosition>().Length);

@@ -69,12 +69,7 @@ public class RouletteTests
         Assert.Equal(won, Scene.Label("labelWinningAmout"));
         Program.Execute("call Roulette BeginSpin");
         Assert.Equal("stopSpinAudio", sound.clip.name);
-        Program.Execute("wait 2");
-        Assert.False(Scene.Active("rouletteGame"));
-        Assert.True(Scene.Active("winningPanel"));
-        Program.Execute("wait 2");
-        Assert.Equal("Game3", Engine.LastLevel);
-        Assert.Equal(coins + int.Parse(won.Substring(2)), Scene.Coins);
+        Scene.EndPays("rouletteGame", coins, int.Parse(won.Substring(2)));
     }
 
     [Fact]
@@ -83,11 +78,7 @@ public class RouletteTests
         Program.Run("Roulette");
         Spin();
         int won = int.Parse(Scene.Label("labelAmout").Substring(2));
-        LobbyManager.level = 1;
-        try { Program.Execute("call Roulette FacebookReward"); }
-        finally { LobbyManager.level = 0; }
-        Program.Execute("wait 1.2");
-        Assert.Equal("$ " + won * 2, Scene.Label("labelBonusWinningAmout"));
+        Scene.ShareReward("Roulette", 1, won);
         Assert.Equal(won * 2f, Scene.Field<float>(Scene.All<Roulette>()[0], "winningAmout"));
     }
 
