@@ -53,6 +53,7 @@ public static class Program
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         GameObject target = words.Length > 1 && words[0] is "click" or "call" or "show" ? Find(words[1]) : null;
+        if (target != null && words[0] != "call" && !target.activeInHierarchy) target = null;
         if (words.Length > 1 && target == null && words[0] is "click" or "call" or "show")
             Console.WriteLine("No object " + words[1]);
         else if (words[0] == "load" && words.Length == 2) Application.LoadLevel(words[1]);
