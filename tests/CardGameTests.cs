@@ -23,7 +23,7 @@ public class CardGameTests
     [Fact]
     public void DealsThirtyCardsInThreeLayersAndHighlightsThePlayableOnes()
     {
-        string log = Program.Run("CardGame");
+        Program.Run("CardGame");
         Card[] cards = Board();
         Assert.Equal(30, cards.Length);
         Assert.Equal(new[] { 0, 1, 2 }, cards.Select(c => c.layer).Distinct().OrderBy(l => l));

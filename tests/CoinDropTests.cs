@@ -97,7 +97,6 @@ public class CoinDropTests
         Drop();
         int won = int.Parse(Scene.Label("labelAmout").Substring(2));
         Scene.ShareReward("CoinDrop", 2, won);
-        Assert.Equal(won * 3f, Scene.Field<float>(Scene.All<CoinDrop>()[0], "winningAmout"));
     }
 
     [Fact]

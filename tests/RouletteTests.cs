@@ -79,7 +79,6 @@ public class RouletteTests
         Spin();
         int won = int.Parse(Scene.Label("labelAmout").Substring(2));
         Scene.ShareReward("Roulette", 1, won);
-        Assert.Equal(won * 2f, Scene.Field<float>(Scene.All<Roulette>()[0], "winningAmout"));
     }
 
     [Fact]

@@ -29,7 +29,8 @@ static class Scene
 
     public static int Coins { get { return PlayerPrefs.GetInt("Coins"); } }
 
-    /// <summary>Calls the game's FacebookReward at that lobby level and checks the bonus that it counts up to.</summary>
+    /// <summary>Calls the game's FacebookReward at that lobby level and checks the bonus that it counts up to and
+    /// leaves as the winnings.</summary>
     public static void ShareReward(string game, int level, float won)
     {
         LobbyManager.level = level;
@@ -37,6 +38,7 @@ static class Scene
         finally { LobbyManager.level = 0; }
         Program.Execute("wait 1.2");
         Assert.Equal("$ " + won * (level + 1), Label("labelBonusWinningAmout"));
+        Assert.Equal(won * (level + 1), Field<float>(Find(game).GetComponent<MiniGame>(), "winningAmout"));
     }
 
     /// <summary>From the start of End: the game's panel (if any) hides and the winning panel opens after 2 s; 2 s later the
