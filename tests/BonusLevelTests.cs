@@ -6,11 +6,12 @@ using Xunit;
 public class BonusLevelTests
 {
     [Fact]
-    public void AsksForOneOfItsLevelsThreeSecondsAfterItStarts()
+    public void LoadsOneOfTheMiniGamesThreeSecondsAfterItStarts()
     {
         Program.Run("BonusLevel", "wait 2");
         Assert.Null(Engine.LastLevel);
-        Program.Execute("wait 1.5");
+        string log = Program.Run(null, "wait 1.5");
         Assert.Contains(Engine.LastLevel, new[] { "CoinDropEditor", "Roulette", "Match3", "CardGame" });
+        Assert.Contains("[scene] " + Engine.LastLevel, log);
     }
 }

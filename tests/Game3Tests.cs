@@ -19,14 +19,6 @@ public class Game3Tests
     }
 
     [Fact]
-    public void BonusLevelLoadsOneOfTheMiniGames()
-    {
-        string log = Program.Run("BonusLevel", "wait 3.1");
-        Assert.Contains("[scene] " + Engine.LastLevel, log);
-        Assert.Contains(Engine.LastLevel, new[] { "CoinDropEditor", "Roulette", "Match3", "CardGame" });
-    }
-
-    [Fact]
     public void RollCellsMovesTheStripUpAndBringsTheFirstTileInAtTheBottom()
     {
         Program.Run("Game3");
