@@ -9,6 +9,9 @@ public class CardGameTests
 
     static int FrontId() { return Scene.All<FrontDeck>()[0].frontCardId; }
 
+    /// <summary>One rank from the open card, the lowest and highest ranks counting as neighbours.</summary>
+    static bool Adjacent(Card c) { int d = System.Math.Abs(c.id - FrontId()); return d == 1 || d == 12; }
+
     static bool Highlighted(Card c) { return c.transform.FindChild("highLightFrame").gameObject.activeSelf; }
 
     /// <summary>A highlighted card, drawing until one is.</summary>
@@ -35,7 +38,7 @@ public class CardGameTests
             bool covered = c.UpList.Count > 0;
             Assert.Equal(covered ? "cardCovered" : "cardOpen", Texture(c));
             Assert.Equal(!covered, c.GetComponent<Collider>().enabled);
-            Assert.Equal(!covered && System.Math.Abs(c.id - FrontId()) == 1, Highlighted(c));
+            Assert.Equal(!covered && Adjacent(c), Highlighted(c));
         }
         Card under = cards.First(c => c.UpList.Count > 0);
         Program.Execute("click " + Scene.NameOf(under));
@@ -83,9 +86,9 @@ public class CardGameTests
             Assert.Equal("cardOpen", Texture(c));
             Assert.True(c.GetComponent<Collider>().enabled);
         }
-        Assert.All(Board(), c => Assert.Equal(c.UpList.Count == 0 && System.Math.Abs(c.id - FrontId()) == 1, Highlighted(c)));
+        Assert.All(Board(), c => Assert.Equal(c.UpList.Count == 0 && Adjacent(c), Highlighted(c)));
 
-        Card wrong = Board().FirstOrDefault(c => c.UpList.Count == 0 && System.Math.Abs(c.id - FrontId()) != 1);
+        Card wrong = Board().FirstOrDefault(c => c.UpList.Count == 0 && !Adjacent(c));
         if (wrong == null) return;
         string amount = Scene.Label("labelAmout");
         Assert.Contains("Nooo", Program.Run(null, "click " + Scene.NameOf(wrong), "wait 0.5"));
@@ -110,7 +113,7 @@ public class CardGameTests
         Program.Run("CardGame");
         int coins = Scene.Coins;
         PlayToTheEnd();
-        Assert.Equal("0", Scene.Label("labelToken"));
+        Assert.True(Scene.Label("labelToken") == "0" || Board().Length == 0);
         Assert.True(Board().All(c => !Highlighted(c)));
         string won = Scene.Label("labelAmout");
         Assert.Equal(won, Scene.Label("labelWinningAmout"));

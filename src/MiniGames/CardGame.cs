@@ -227,9 +227,9 @@ namespace MiniGames
         private void CardClicked(Card c)
         {
             FrontDeck fd = frontDeck.GetComponent<FrontDeck>();
-            // Ids one step apart qualify, so 3 matches 2 or 4; wrap-around such as 0 and the last
-            // id does not count here.
-            if (Mathf.Abs(fd.frontCardId - c.id) == 1)
+            // Ids one step apart qualify, so 3 matches 2 or 4; with wrap-around, as the deal makes
+            // its sequence, 0 and the last id match too.
+            if (Mathf.Abs(fd.frontCardId - c.id) == 1 || Mathf.Abs(fd.frontCardId - c.id) == cardMaterials.Length - 1)
             {
                 c.GoToDeck(frontDeck.localPosition);
                 // hudPrices, winningAmounts and the symbols are indexed by card id, so each needs
@@ -301,7 +301,8 @@ namespace MiniGames
             bool ret = false;
             FrontDeck fd = frontDeck.GetComponent<FrontDeck>();
             for (int i = 0; i < cards.Count; i++)
-                if (cards[i].UpList.Count == 0 && Mathf.Abs(fd.frontCardId - cards[i].id) == 1)
+                if (cards[i].UpList.Count == 0 && (Mathf.Abs(fd.frontCardId - cards[i].id) == 1
+                    || Mathf.Abs(fd.frontCardId - cards[i].id) == cardMaterials.Length - 1))
                 {
                     ret = true;
                     cards[i].HighLight(true);

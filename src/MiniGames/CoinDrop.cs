@@ -307,11 +307,11 @@ namespace MiniGames
 
         void RandomPosition()
         {
-            // Shuffle of the prize amounts. Range(0, i) with ints never returns i, so an element
-            // never swaps with itself.
+            // Shuffle of the prize amounts. Range with ints excludes its maximum, so i + 1 lets an
+            // element stay in its slot.
             for (var i = winningAmounts.Length - 1; i > 0; i--)
             {
-                var r = UnityEngine.Random.Range(0, i);
+                var r = UnityEngine.Random.Range(0, i + 1);
                 var tmp = winningAmounts[i];
                 winningAmounts[i] = winningAmounts[r];
                 winningAmounts[r] = tmp;

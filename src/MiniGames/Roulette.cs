@@ -41,6 +41,7 @@ namespace MiniGames {
 		float rouletteAngle =0;
 		bool spin=false;
 		float spinningTime = 0;
+		float timeSpin = 0;
 		int lastTokenId=0;
 
 		int tokenIndex = 0;
@@ -188,6 +189,7 @@ namespace MiniGames {
 
 			spin=true;
 			spinningTime = 0;
+			timeSpin = UnityEngine.Random.Range(4.0f,7.0f);
 			// With 5 allowed spins the label reads 4, 3, 2, 1, 0 as each spin starts.
 			labelToken.text = ((maxTokenAllowed-1) - lastTokenId).ToString();
 
@@ -314,9 +316,8 @@ namespace MiniGames {
 
 				spinningTime += timeStep;
 
-				// A fresh limit is drawn every physics step, so a spin never stops before 4 s and
-				// always stops by 7 s.
-				float timeSpin = UnityEngine.Random.Range(4.0f,7.0f);
+				// The limit, drawn once in BeginSpin, stops the spin at a random time from 4 s to
+				// 7 s.
 
 
 				if(spinningTime>timeSpin)
