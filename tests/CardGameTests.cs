@@ -96,7 +96,7 @@ public class CardGameTests
         Assert.Equal(amount, Scene.Label("labelAmout"));
     }
 
-    /// <summary>Clears playable cards and draws until the game ends; returns the winnings.</summary>
+    /// <summary>Clears playable cards and draws until the game ends.</summary>
     static void PlayToTheEnd()
     {
         while (Scene.Label("labelWinningAmout") == "")
