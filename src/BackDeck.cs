@@ -33,7 +33,7 @@ public class BackDeck : MonoBehaviour {
         get { return flipCard; }
     }
 
-    public void SetFilpCard(int cardId, Material updown, Material symbol)
+    public void SetFlipCard(int cardId, Material updown, Material symbol)
     {
         nbCard--;
         

@@ -215,7 +215,7 @@ namespace MiniGames
             {
                 int cardId = cardMaterialDefs[currentDeckId].cardMaterialId;
                 int matId = cardMaterialDefs[currentDeckId].upDownMaterialId;
-                backDeck.GetComponent<BackDeck>().SetFilpCard(cardId, cardUpDownMaterials[matId], cardMaterials[cardId]);
+                backDeck.GetComponent<BackDeck>().SetFlipCard(cardId, cardUpDownMaterials[matId], cardMaterials[cardId]);
                 currentDeckId++;
                 labelToken.text = (maxTokenAllowed - currentDeckId).ToString();
                 GetComponent<AudioSource>().clip = cardPlaceAudio;
