@@ -417,14 +417,14 @@ namespace MiniGames
                 int y = (i / 5);
                 float w = cardPrefab.transform.localScale.x * scale;
                 float h = cardPrefab.transform.localScale.y * scale;
-                int kigW = 40;
-                int kigH = 30;
+                int gapW = 40;
+                int gapH = 30;
                 c.SetupCard(0, x, y, updown, symbol);
                 dc.Add(new Vector2(x, y), c);
                 o.transform.parent = cardGame.transform;
                 // x - 2 and y - 1 centre the 5 x 3 grid on the origin; a smaller z puts the layer
                 // in front.
-                o.transform.localPosition = Vector3.right * (x - 2) * (w + kigW) + Vector3.up * (y - 1) * (h + kigH) + Vector3.forward * (-30);
+                o.transform.localPosition = Vector3.right * (x - 2) * (w + gapW) + Vector3.up * (y - 1) * (h + gapH) + Vector3.forward * (-30);
                 o.transform.localScale = cardPrefab.transform.localScale * scale;
             }
 
@@ -449,8 +449,8 @@ namespace MiniGames
                 int y = (i / 4);
                 float w = cardPrefab.transform.localScale.x * scale;
                 float h = cardPrefab.transform.localScale.y * scale;
-                int kigW = 40;
-                int kigH = 30;
+                int gapW = 40;
+                int gapH = 30;
                 c.SetupCard(1, x, y, updown, symbol);
                 d2c.Add(new Vector2(x, y), c);
                 // Each middle card covers the bottom cards at (x, y), (x+1, y), (x, y+1) and (x+1,
@@ -496,7 +496,7 @@ namespace MiniGames
                 c.UpList = lc;
 
                 o.transform.parent = cardGame.transform;
-                o.transform.localPosition = Vector3.right * ((w + kigW) / 2 + (x - 2) * (w + kigW)) + Vector3.up * ((h + kigH) / 2 + (y - 1) * (h + kigH)) + Vector3.forward * (-20);
+                o.transform.localPosition = Vector3.right * ((w + gapW) / 2 + (x - 2) * (w + gapW)) + Vector3.up * ((h + gapH) / 2 + (y - 1) * (h + gapH)) + Vector3.forward * (-20);
                 o.transform.localScale = cardPrefab.transform.localScale * scale;
             }
 
@@ -540,8 +540,8 @@ namespace MiniGames
                 int y = (i / 5);
                 float w = cardPrefab.transform.localScale.x * scale;
                 float h = cardPrefab.transform.localScale.y * scale;
-                int kigW = 40;
-                int kigH = 30;
+                int gapW = 40;
+                int gapH = 30;
                 c.SetupCard(2, x, y, updown, symbol);
                 List<Card> lc = new List<Card>();
                 for (int k = 0; k < lDownList[i].Count; k++)
@@ -567,14 +567,14 @@ namespace MiniGames
                 c.UpList = lc;
 
                 o.transform.parent = cardGame.transform;
-                o.transform.localPosition = Vector3.right* (x-2) * (w + kigW) + Vector3.up * (y - 1) * (h + kigH) + Vector3.forward * (-10);
+                o.transform.localPosition = Vector3.right* (x-2) * (w + gapW) + Vector3.up * (y - 1) * (h + gapH) + Vector3.forward * (-10);
                 o.transform.localScale = cardPrefab.transform.localScale * scale;
             }
 
             // Draw deck: 8 of 9 draws come from the held-back sequence ids, and the remaining one
             // takes a leftover pool id.
             List<int> cardList4 = GetRandomNumbers(8, 9);
-            int kapik = 0;
+            int poolIndex = 0;
              
             backDeck.GetComponent<BackDeck>().MaxCard = 9;
             for (int m = 0; m < 9; m++)
@@ -589,7 +589,7 @@ namespace MiniGames
                 {
                     CardMaterialDef v = new CardMaterialDef();
                     // Pool entries follow the insertion order of the remaining ids.
-                    v.cardMaterialId = lCardList[kapik++];
+                    v.cardMaterialId = lCardList[poolIndex++];
                     cardMaterialDefs.Add(v);
                 }
             }
