@@ -24,9 +24,9 @@ namespace MiniGames
 
         float sqrt2 = Mathf.Sqrt(2);
         /// <summary>
-        /// Not read anywhere in the shown code.
+        /// Not read anywhere.
         /// </summary>
-        float thalfSqrt2 = (3 * Mathf.Sqrt(2)) / 2;
+        float threeHalfSqrt2 = (3 * Mathf.Sqrt(2)) / 2;
         int pinDimension;
 
         public List<Box> Prices { get { return prices; } }
