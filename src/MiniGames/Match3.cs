@@ -130,8 +130,8 @@ namespace MiniGames
         /// </summary>
         public void UpdateCollectedType(int x, int nbLight)
         {
-            int ll = nbLight / 3;
-            if (ll > hudPrices[x].IdLight)
+            int lightsOn = nbLight / 3;
+            if (lightsOn > hudPrices[x].IdLight)
                 hudPrices[x].SwitchOn();
         }
 
