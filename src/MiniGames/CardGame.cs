@@ -93,7 +93,7 @@ namespace MiniGames
             // The share multiplier grows with the lobby level: level 0 gives x1, level 2 gives x3.
             float bonusMul = LobbyManager.level + 1;
             // With winnings of 150 at level 2 the bonus total is 3 * 150 = 450.
-            float winBonusAmount = (float)bonusMul * (float)winningAmout;
+            float winBonusAmount = bonusMul * winningAmout;
             // The count-up runs in 20 steps of 0.05 s, about one second in all.
             float stepAmount = winBonusAmount / 20f;
 
@@ -201,7 +201,7 @@ namespace MiniGames
             // The scene load is requested before these lines, so this message is set only if the
             // scene has not switched yet.
             float bonusMul = LobbyManager.level + 1;
-            fbShareMessage.text = ((float)winningAmout * bonusMul).ToString()+ " = $ " + winningAmout.ToString() + " x" + bonusMul.ToString(); 
+            fbShareMessage.text = (winningAmout * bonusMul).ToString()+ " = $ " + winningAmout.ToString() + " x" + bonusMul.ToString(); 
         }
 
         public void FlipCard()

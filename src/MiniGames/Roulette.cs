@@ -61,7 +61,7 @@ namespace MiniGames {
 		{
 			bool isAnimationFinished = false;
 			float winAmount = 0; 
-			float bonusMul = (((float)LobbyManager.level) + 1);
+			float bonusMul = LobbyManager.level + 1;
 			float winBonusAmount = bonusMul * winningAmout;
 			float stepAmount = winBonusAmount / 20;
 
@@ -167,8 +167,8 @@ namespace MiniGames {
 
 			Application.LoadLevel("Game3");
 
-			float bonusMul = (((float)LobbyManager.level) + 1);
-			fbShareMessage.text = ((winningAmout*bonusMul)).ToString() + " = $ " + winningAmout.ToString() + " x" + (bonusMul);
+			float bonusMul = LobbyManager.level + 1;
+			fbShareMessage.text = (winningAmout*bonusMul).ToString() + " = $ " + winningAmout.ToString() + " x" + (bonusMul);
 		}
 
 		public void BeginSpin()
